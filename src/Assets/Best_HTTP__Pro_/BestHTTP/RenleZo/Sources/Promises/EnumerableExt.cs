@@ -1,0 +1,4 @@
+namespace ZenFulcrum.EmbeddedBrowser.Promises {
+    public static class EnumerableExt {
+    }
+}

@@ -1,0 +1,3 @@
+namespace ZenFulcrum.EmbeddedBrowser {
+    public class BrowserClient {}
+}

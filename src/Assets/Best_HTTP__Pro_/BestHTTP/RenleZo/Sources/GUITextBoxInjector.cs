@@ -1,0 +1,5 @@
+using UnityEngine;
+
+namespace ZenFulcrum.EmbeddedBrowser {
+    public class GUITextBoxInjector : MonoBehaviour {}
+}

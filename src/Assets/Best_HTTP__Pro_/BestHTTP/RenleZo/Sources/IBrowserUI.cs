@@ -1,0 +1,5 @@
+namespace ZenFulcrum.EmbeddedBrowser {
+    public interface IBrowserUI {
+        bool mouseOver { get; }
+    }
+}

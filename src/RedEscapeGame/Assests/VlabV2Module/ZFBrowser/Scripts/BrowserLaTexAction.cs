@@ -7,7 +7,7 @@ using ZenFulcrum.EmbeddedBrowser;
 
 namespace RalvoRo
 {
-    [RegisterAttribute(Singleton = true)]
+    [Register(Singleton = true)]
     public class BrowserLaTexAction : IBrowserLaTexAction
     {
         public void LoadLatex(Transform root, string latex)
